@@ -1,0 +1,46 @@
+using UnityEngine;
+using UnityEngine.Networking;
+
+public class Camera_Networking : NetworkBehaviour
+{
+	Rigidbody localRigidBody;
+
+	Transform MainCamera;     
+	Vector3 CameraOffset;   
+
+	float CameraHeight = 5f;   
+	float CameraDistance = 7f;    
+
+	void Start()
+	{
+		localRigidBody = GetComponent<Rigidbody>();         
+
+		CameraOffset = new Vector3(0, CameraHeight, -CameraDistance);    
+		MainCamera = Camera.main.transform;   
+
+		// Runs before the isLocalPlayer check, so remote cars also place the camera once as they
+		// start.
+		MoveCamera();
+
+		if (!isLocalPlayer)
+		{
+			// Only this component is removed on remote cars; the car stays.
+			Destroy(this);
+			return;
+		}
+	}
+
+	void MoveCamera()
+	{
+		MainCamera.position = transform.position;
+		MainCamera.rotation = transform.rotation;
+		// The offset is in the car's local space: 5 up and 7 behind.
+		MainCamera.Translate(CameraOffset);
+		MainCamera.LookAt(transform);
+	}
+
+	void Update()
+	{
+		
+	}
+}
