@@ -18,16 +18,15 @@ public class Camera_Networking : NetworkBehaviour
 		CameraOffset = new Vector3(0, CameraHeight, -CameraDistance);    
 		MainCamera = Camera.main.transform;   
 
-		// Runs before the isLocalPlayer check, so remote cars also place the camera once as they
-		// start.
-		MoveCamera();
-
 		if (!isLocalPlayer)
 		{
 			// Only this component is removed on remote cars; the car stays.
 			Destroy(this);
 			return;
 		}
+
+		// After the check, so only the local car places the camera; remote cars leave it alone.
+		MoveCamera();
 	}
 
 	void MoveCamera()

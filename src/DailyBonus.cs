@@ -75,17 +75,19 @@ public class DailyBonus : MonoBehaviour
             OldTime = Convert.ToDateTime(PlayerPrefs.GetString(SavedTime));
             CurrentTime = DateTime.Now;
             Span = CurrentTime.Subtract(OldTime);
+            // Whole seconds left until the next day mark.
+            int Left = 86400 - (int)Span.TotalSeconds % 86400;
             if ((Span.Days < 1)&&(_TimeRemainText!=null))
             {
-                // Counts down from the last save. For example, 3h 20m 10s elapsed shows 21:40:50.
-                _TimeRemainText.text= "TIME REMAINS: \n" + (24 - Span.Hours).ToString("00") + ":" + (60 - Span.Minutes).ToString("00") + ":" + (60 - Span.Seconds).ToString("00");
+                // Counts down from the last save. For example, 3h 20m 10s elapsed shows 20:39:50.
+                _TimeRemainText.text= "TIME REMAINS: \n" + (Left / 3600).ToString("00") + ":" + (Left / 60 % 60).ToString("00") + ":" + (Left % 60).ToString("00");
                 
             }
             if (Span.Days >= 1 && Span.Days < 2)
             {
-                print("TIME REMAINS: \n"+(24-Span.Hours) + ":" + (60-Span.Minutes) + ":" + (60-Span.Seconds));
+                print("TIME REMAINS: \n"+(Left / 3600) + ":" + (Left / 60 % 60) + ":" + (Left % 60));
                 if (_TimeRemainText != null)
-                    _TimeRemainText.text = "TIME REMAINS: \n" + (24 - Span.Hours).ToString("00") + ":" + (60 - Span.Minutes).ToString("00") + ":" + (60 - Span.Seconds).ToString("00");
+                    _TimeRemainText.text = "TIME REMAINS: \n" + (Left / 3600).ToString("00") + ":" + (Left / 60 % 60).ToString("00") + ":" + (Left % 60).ToString("00");
                 if (Day < Reward.Length) {
                     Message.instance.ShowResultMessage("CONGRATULATIONS! YOU GOT " + Reward[Day] + " AS DAILY BONUS REWARD", MessageboxCase.DailyBonus);
                 }

@@ -372,6 +372,13 @@ public class GameManager : MonoSingleton<GameManager> {
 
     }
 
+    public void PlayMultiplayer()
+    {
+        gameType = GameCategory.Multiplayer;
+        MainMenuCanvas.SetActive(false);
+        UnityEngine.Networking.NetworkManager.singleton.StartHost();
+    }
+
 
     public void Setup()
     {
@@ -466,7 +473,7 @@ public class GameManager : MonoSingleton<GameManager> {
     {
         Debug.Log(LevelID+"  tr id "+truckID) ;
         RaceclassMsg = string.Empty;
-        if (RaceCategory == TruckCategory.None)
+        if (RaceCategory == TruckCategory.any)
         {
             return true;
         }

@@ -72,7 +72,7 @@ public class GamePlayController : MonoSingleton<GamePlayController>
 
         CanDrive = false;
 
-        if (MonoSingleton<GameManager>.Instance.gameType == GameCategory.Race)
+        if (MonoSingleton<GameManager>.Instance.gameType == GameCategory.Normal)
         {
             rsc = MonoSingleton<DataController>.Instance.GetRaceDetails(MonoSingleton<GameManager>.Instance.LevelID);
         }
@@ -435,7 +435,7 @@ public class GamePlayController : MonoSingleton<GamePlayController>
     {
         if (succes)
         {
-            if (MonoSingleton<GameManager>.Instance.gameType == GameCategory.Race)
+            if (MonoSingleton<GameManager>.Instance.gameType == GameCategory.Normal)
             {
                 MonoSingleton<ShopInventory>.Instance.AddAmount(rsc.Payout);
                 MonoSingleton<SoundManager>.Instance.PlaySoundFx(MonoSingleton<SoundManager>.Instance._CoinCollect);

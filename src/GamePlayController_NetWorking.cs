@@ -143,7 +143,7 @@ public class GamePlayController_NetWorking : MonoSingleton_Networking<GamePlayCo
 
         // Only one of rsc or crd is loaded, matching the game type. Unload reads the same one
         // back.
-        if (MonoSingleton<GameManager>.Instance.gameType == GameCategory.Race)
+        if (MonoSingleton<GameManager>.Instance.gameType == GameCategory.Normal)
         {
             rsc = MonoSingleton<DataController>.Instance.GetRaceDetails(MonoSingleton<GameManager>.Instance.LevelID);
         }
@@ -431,7 +431,7 @@ public class GamePlayController_NetWorking : MonoSingleton_Networking<GamePlayCo
     {
         if (succes)
         {
-            if (MonoSingleton<GameManager>.Instance.gameType == GameCategory.Race)
+            if (MonoSingleton<GameManager>.Instance.gameType == GameCategory.Normal)
             {
                 MonoSingleton<ShopInventory>.Instance.AddAmount(rsc.Payout);//amount is number of coins you get
                 MonoSingleton<SoundManager>.Instance.PlaySoundFx(MonoSingleton<SoundManager>.Instance._CoinCollect);

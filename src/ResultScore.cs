@@ -56,7 +56,7 @@ public class ResultScore : MonoBehaviour
 			PlayerTimerTxt.GetComponent<Text>().color = DarkGreen;
 			TruckShop.Instance.isRewardTime = true;
 			GamePlayController.Instance.succes = true;
-			if (GameManager.Instance.gameType == GameCategory.ArcadeRace)
+			if (GameManager.Instance.gameType == GameCategory.Normal)
 			{
 				Points.text = GamePlayController.Instance.rsc.Payout.ToString();
 

@@ -1,0 +1,94 @@
+// Stand-in for Unity's Social API (UnityEngine.Social, UnityEngine.SocialPlatforms) with Google Play Games
+// as the active platform: once PlayGamesPlatform.Activate() has run, Authenticate signs in one local
+// player; scores, achievement progress and events are kept in memory for this run (PlayGamesPlatform.Reset
+// clears them). A board lists its posted scores best first; the game posts race times, so lower is better.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine.SocialPlatforms;
+
+namespace UnityEngine.SocialPlatforms
+{
+    public interface IUserProfile { string userName { get; } string id { get; } }
+
+    public interface ILocalUser : IUserProfile
+    {
+        void Authenticate(Action<bool> callback);
+        bool authenticated { get; }
+    }
+
+    public interface IScore
+    {
+        long value { get; }
+        string formattedValue { get; }
+    }
+
+    internal class LocalUser : ILocalUser
+    {
+        public string userName { get { return authenticated ? "Local Player" : ""; } }
+        public string id { get { return authenticated ? "local-player" : "0"; } }
+        public bool authenticated { get; internal set; }
+
+        public void Authenticate(Action<bool> callback)
+        {
+            authenticated = Social.active;
+            callback(authenticated);
+        }
+    }
+
+    internal class Score : IScore
+    {
+        public long value { get; set; }
+        public string formattedValue { get { return value.ToString(); } }
+    }
+}
+
+namespace UnityEngine
+{
+    public static class Social
+    {
+        internal static bool active;
+        internal static readonly LocalUser user = new LocalUser();
+        internal static readonly Dictionary<string, List<Score>> boards = new Dictionary<string, List<Score>>();
+        internal static readonly Dictionary<string, double> achievements = new Dictionary<string, double>();
+
+        public static ILocalUser localUser { get { return user; } }
+
+        public static void ReportScore(long score, string board, Action<bool> callback)
+        {
+            if (user.authenticated)
+            {
+                if (!boards.TryGetValue(board, out var list)) boards[board] = list = new List<Score>();
+                list.Add(new Score { value = score });
+            }
+            callback?.Invoke(user.authenticated);
+        }
+
+        /// <summary>Progress only rises, as on Play Games: 0 reveals, 100 unlocks.</summary>
+        public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
+        {
+            if (user.authenticated)
+            {
+                achievements.TryGetValue(achievementID, out var old);
+                achievements[achievementID] = Math.Max(old, progress);
+            }
+            callback?.Invoke(user.authenticated);
+        }
+
+        public static void LoadScores(string leaderboardID, Action<IScore[]> callback)
+        {
+            callback(user.authenticated ? Board(leaderboardID) : new IScore[0]);
+        }
+
+        internal static IScore[] Board(string id)
+        {
+            return boards.TryGetValue(id, out var list) ? list.OrderBy(s => s.value).ToArray<IScore>() : new IScore[0];
+        }
+
+        public static void ShowAchievementsUI()
+        {
+            Debug.Log("Achievements: " + (achievements.Count == 0 ? "none yet"
+                : string.Join(", ", achievements.Select(a => a.Key + (a.Value >= 100 ? " unlocked" : " revealed")))));
+        }
+    }
+}
