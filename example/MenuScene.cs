@@ -44,7 +44,7 @@ public static class MenuScene
     public static void Build()
     {
         roots.Clear();
-        var data = Root<DataController>("DataController");
+        Root<DataController>("DataController");
         var shop = Root<ShopInventory>("ShopInventory");
         var sound = Root<SoundManager>("SoundManager");
         sound.BackgroundMusic = Add<AudioSource>("BackgroundMusic", sound.gameObject);
@@ -70,8 +70,10 @@ public static class MenuScene
         var bodies = Obj("Trucks");
         trucks.TruckDummy = new GameObject[20];
         for (int i = 0; i < 20; i++)
-            trucks.TruckDummy[i] = new GameObject(DataController.TruckNames[i]) { tag = "Placement" + (i % 6 + 1) };
-        foreach (var body in trucks.TruckDummy) { body.transform.SetParent(bodies.transform, false); body.SetActive(false); }
+        {
+            trucks.TruckDummy[i] = Obj(DataController.TruckNames[i], bodies, false);
+            trucks.TruckDummy[i].tag = "Placement" + (i % 6 + 1);
+        }
         trucks.Wheels = new GameObject[DataController.WheelNames.Length];
         for (int i = 0; i < trucks.Wheels.Length; i++) trucks.Wheels[i] = Obj(DataController.WheelNames[i], bodies, false);
 
