@@ -1,5 +1,5 @@
 // Stand-in for Unity Purchasing (Unity IAP): a Google Play store holding the products the game adds.
-// It answers every purchase unpaid (OnPurchaseFailed, PaymentDeclined); only tests set UnityPurchasing.Paid.
+// It answers every purchase unpaid (OnPurchaseFailed, PaymentDeclined).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -87,9 +87,6 @@ namespace UnityEngine.Purchasing
 
     public static class UnityPurchasing
     {
-        /// <summary>Test-only switch: when true a purchase is paid and reaches ProcessPurchase. The game never sets it.</summary>
-        public static bool Paid;
-
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
             var store = new Store(listener, new ProductCollection(builder.products));
@@ -99,15 +96,12 @@ namespace UnityEngine.Purchasing
         class Store : IStoreController, IExtensionProvider, IAppleExtensions
         {
             readonly IStoreListener listener;
-            static int transactions;
             public ProductCollection products { get; }
             public Store(IStoreListener listener, ProductCollection products) { this.listener = listener; this.products = products; }
 
             public void InitiatePurchase(Product product)
             {
-                if (!Paid) { listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined); return; }
-                product.transactionID = "GPA.TEST-" + ++transactions;
-                listener.ProcessPurchase(new PurchaseEventArgs(product));
+                listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
             }
 
             public T GetExtension<T>() where T : IStoreExtension { return this is T t ? t : default; }

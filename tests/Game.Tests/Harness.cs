@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -20,6 +21,9 @@ public abstract class GameTest : IDisposable
 		Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", prefs);
 		File.WriteAllText(prefs, "{}");
 		UnityEngine.Random.InitState(7);
+		// Statics that a new run of the game starts without.
+		typeof(IAPManager).GetField("m_StoreController", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		GooglePlayGames.PlayGamesPlatform.Reset();
 	}
 
 	/// <summary>Boots scene 0 and returns what it showed.</summary>

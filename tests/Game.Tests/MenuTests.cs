@@ -292,33 +292,34 @@ public class MenuTests : GameTest
 		Assert.True(camera.position.magnitude < 0.2f);
 	}
 
+	/// <summary>Test code alone plays a paying store: it hands the purchase the stand-in declined to ProcessPurchase.</summary>
+	static string Paid(IAPManager iap, string sku)
+	{
+		var store = (IStoreController)typeof(IAPManager).GetField("m_StoreController", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+		iap.ProcessPurchase(new PurchaseEventArgs(store.products.WithID(sku)));
+		return Do("wait 0.1");
+	}
+
 	[Fact]
 	public void StorePaysOutOnlyWhenPaid()
 	{
-		// The store keeps its controller in a static, which a new run starts without.
-		typeof(IAPManager).GetField("m_StoreController", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		Menu();
 		Buy(1);
 		Assert.Contains("Msg: Are you sure you want to buy 6800 points for $1.99", Do("tap Shop", "wait 1", "tap PointsButton", "tap Points1"));
 		var shown = Do("tap IAPButton");
 		Assert.Contains("PaymentDeclined", shown);
 		Assert.DoesNotContain("PointsText", shown);
-		UnityPurchasing.Paid = true;
-		try
-		{
-			shown = Do("wait 1", "tap Points1", "tap IAPButton");
-			Assert.Contains("PointsText: 9300 PTS", shown);
-			Assert.Contains("Adjust event", shown);
-			UnityEngine.Object.FindObjectOfType<IAPManager>().BuyNonConsumable();
-			Assert.Equal(1, Truck._Turbo);
-			Assert.False(TruckShop.Instance.Check3Trucks());
-			Do("wait 1", "tap ThreeTruckDeal", "tap IAPTrucksButton");
-			Assert.True(TruckShop.Instance.Check3Trucks());
-		}
-		finally
-		{
-			UnityPurchasing.Paid = false;
-		}
+		var iap = UnityEngine.Object.FindObjectOfType<IAPManager>();
+		shown = Paid(iap, "points6800ddrp");
+		Assert.Contains("PointsText: 9300 PTS", shown);
+		Assert.Contains("Adjust event", shown);
+		iap.BuyNonConsumable();
+		Paid(iap, ShopInventory.Instance.TurboIAp);
+		Assert.Equal(1, Truck._Turbo);
+		Assert.False(TruckShop.Instance.Check3Trucks());
+		Do("wait 1", "tap ThreeTruckDeal", "tap IAPTrucksButton");
+		Paid(iap, "3truckdealddrp");
+		Assert.True(TruckShop.Instance.Check3Trucks());
 		Menu();
 		Do("tap Shop");
 		Assert.False(Shown("ThreeTruckDeal"));

@@ -92,7 +92,6 @@ public class RaceTests : GameTest
 	[Fact]
 	public void CrossingFirstPassesAndPaysOnUnload()
 	{
-		GooglePlayGames.PlayGamesPlatform.Reset();
 		Enter(1, "tap Races", "tap Race1", "tap RaceYes");
 		int points = ShopInventory.Instance.Points;
 		var shown = Drive(1);

@@ -29,7 +29,6 @@ public class SdkTests : GameTest
 	[Fact]
 	public void PlayGamesPostsScoresAchievementsAndEvents()
 	{
-		PlayGamesPlatform.Reset();
 		Menu();
 		var ps = PlayServices.Instance;
 		foreach (var t in new[] { 1250, 1100, 1320, 1400 }) ps.ScorePost(t, Board);
@@ -48,7 +47,6 @@ public class SdkTests : GameTest
 		Assert.Contains("Achievements: ACH1 unlocked, ACH2 revealed", shown);
 		Assert.True(CommonTypesUtil.StatusIsSuccess(ResponseStatus.SuccessWithStale));
 		Assert.False(CommonTypesUtil.StatusIsSuccess(ResponseStatus.Timeout));
-		PlayGamesPlatform.Reset();
 	}
 
 	[Fact]
