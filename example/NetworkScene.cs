@@ -88,6 +88,7 @@ public static class NetworkScene
         car.AddComponent<Rigidbody>().mass = 2600;
         var driver = car.AddComponent<CarController>();
         driver.enabled = false;
+        driver.engine.powerArray = new float[] { 2250, 2150, 2050, 1950, 1850, 1750 };
         driver.inputs.sliderSpeed = throttle;
         return car;
     }

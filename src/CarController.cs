@@ -51,8 +51,8 @@ public class CarController : MonoBehaviour
     {
         body = GetComponent<Rigidbody>();
         wheels = GetComponentsInChildren<WheelCollider>();
-        TruckInventory truck = MonoSingleton<DataController>.Instance.SelectedTruck();
-        engine.powerArray = new float[] { truck._power1, truck._power2, truck._power3, truck._power4, truck._power5, truck._power6 };
+        // The selected truck's engine, as GameManager.Setup built it for this race.
+        if (MonoSingleton<GameManager>.Instance.eng != null) engine.powerArray = MonoSingleton<GameManager>.Instance.eng.powerArray;
     }
 
     void FixedUpdate()

@@ -43,6 +43,7 @@ public class GameManager : MonoSingleton<GameManager> {
     int CareerID;
 
     public int truck_Mass;
+    public Engine eng;
     int truckID;
 
     public bool timeToDisplayAds;
@@ -360,6 +361,7 @@ public class GameManager : MonoSingleton<GameManager> {
         if (CheckDayInventory())
         {
             gameType = GameCategory.Daily;
+            MonoSingleton<PlayServices>.Instance.LoadScore("YOUR_DAILY_" + DateTime.Now.DayOfWeek.ToString().ToUpper() + "_LEADERBOARD_ID");
             canplay = true;
             AllocateSpeed();
             Setup();
@@ -387,7 +389,7 @@ public class GameManager : MonoSingleton<GameManager> {
         {
             if (TI._isselected == true)
             {
-                Engine eng = new Engine();
+                eng = new Engine();
                 eng.powerArray[0] = TI._power1;
                 eng.powerArray[1] = TI._power2;
                 eng.powerArray[2] = TI._power3;
