@@ -145,9 +145,15 @@ public class RaceTests : GameTest
 	{
 		var day = DateTime.Now.DayOfWeek;
 		int truck = day == DayOfWeek.Thursday ? 6 : day == DayOfWeek.Saturday ? 11 : day == DayOfWeek.Sunday ? 16 : 1;
-		Assert.Matches(@"RandomnameTxt: \w+", Enter(truck, "tap Races", "tap DailyRace"));
+		var board = "YOUR_DAILY_" + day.ToString().ToUpper() + "_LEADERBOARD_ID";
+		Menu();
+		PlayServices.Instance.ScorePost(1234, board);
+		var shown = Enter(truck, "tap Races", "tap DailyRace");
+		Assert.Matches(@"RandomnameTxt: \w+", shown);
+		Assert.Contains("Rank1: 1234", shown);
+		Assert.Contains("Rank2: Loading...", shown);
 		Assert.Contains("Points: 0", Drive(1));
-		Assert.Contains("YOUR_DAILY_" + day.ToString().ToUpper() + "_LEADERBOARD_ID: 1.", Do("tap LeaderboardBtn"));
+		Assert.Contains(board + ": 1.", Do("tap LeaderboardBtn"));
 	}
 
 	[Fact]
