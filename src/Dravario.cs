@@ -14,11 +14,6 @@ public class Dravario : MonoSingleton<Dravario>
     {
         Instance = this;
         DravaRioSDKConfig config = DravaRioSDKConfig.LoadFromResources();
-        if (config == null)
-        {
-            Debug.LogWarning("DravaRioSDKConfig not found in Resources; Adjust events have no token");
-            return;
-        }
         customEventId = config.AdjustCustomEvent;
         tutorialEventId = config.AdjustTutorialComplete;
     }
