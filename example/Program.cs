@@ -14,6 +14,7 @@ public static class Host
 {
 	static readonly StringBuilder output = new StringBuilder();
 	static readonly Dictionary<Object, string> shown = new Dictionary<Object, string>();
+	static readonly Dictionary<Object, float> shownAt = new Dictionary<Object, float>();
 
 	public static void Main()
 	{
@@ -33,6 +34,7 @@ public static class Host
 		PlayerLoop.Reset();
 		PlayerPrefs.Reload();
 		shown.Clear();
+		shownAt.Clear();
 		Debug.Sink = s => output.AppendLine("  log: " + s);
 		Scene(0, "intro", IntroScene.Build);
 		Scene(1, "menu", MenuScene.Build);
@@ -50,7 +52,7 @@ public static class Host
 	static void Frame()
 	{
 		PlayerLoop.Step();
-		Collect();
+		Collect(false);
 	}
 
 	/// <summary>Runs one typed line and returns what changed on screen and what the game logged.</summary>
@@ -108,19 +110,24 @@ public static class Host
 	/// <summary>What was noted since the last report.</summary>
 	static string Report()
 	{
-		Collect();
+		Collect(true);
 		var text = output.ToString();
 		output.Clear();
 		return text;
 	}
 
-	/// <summary>Notes the active texts that changed since they were last noted.</summary>
-	static void Collect()
+	/// <summary>
+	/// Notes the active texts that changed since they were last noted; between frames of one line,
+	/// a text that keeps changing (a clock) is noted at most twice a second of game time.
+	/// </summary>
+	static void Collect(bool endOfLine)
 	{
 		foreach (var t in Active<Text>().Select(t => ((Object)t, t.text)).Concat(Object.FindObjectsOfType<TextMesh>().Select(t => ((Object)t, t.text))))
 		{
 			if (shown.TryGetValue(t.Item1, out var old) && old == t.Item2) continue;
+			if (!endOfLine && shownAt.TryGetValue(t.Item1, out var at) && Time.time - at < 0.5f) continue;
 			shown[t.Item1] = t.Item2;
+			shownAt[t.Item1] = Time.time;
 			if (!string.IsNullOrEmpty(t.Item2)) output.AppendLine("  " + t.Item1.name + ": " + t.Item2.Replace("\n", " | "));
 		}
 	}
