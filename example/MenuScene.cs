@@ -19,18 +19,6 @@ public static class MenuScene
         return go.AddComponent<T>();
     }
 
-    static T Add<T>(string name, GameObject parent, bool active = true) where T : Component
-    {
-        return Obj(name, parent, active).AddComponent<T>();
-    }
-
-    static Button Btn(string name, GameObject parent, params UnityAction[] onClick)
-    {
-        var b = SceneKit.Btn(name, parent, null);
-        foreach (var a in onClick) b.onClick.AddListener(a);
-        return b;
-    }
-
     static Slider Sld(string name, GameObject parent, float min, float max, float value, UnityAction change)
     {
         var s = Add<Slider>(name, parent);

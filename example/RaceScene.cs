@@ -14,7 +14,6 @@ public static class RaceScene
     {
         var roots = new List<GameObject>();
         GameObject Root(string name) { var go = Obj(name, null, false); roots.Add(go); return go; }
-        T Add<T>(string name, GameObject parent) where T : Component { return Obj(name, parent).AddComponent<T>(); }
         GameObject At(string name, GameObject parent, float x, float y, float z)
         {
             var go = Obj(name, parent);

@@ -377,8 +377,7 @@ namespace UnityEngine
 			invokes.Add(new Call { owner = owner, method = method, due = Time.time + time, repeat = repeat });
 		internal static void Later(float time, Action action) => invokes.Add(new Call { action = action, due = Time.time + time, repeat = -1f });
 
-		static IEnumerable<Behaviour> Live<T>() where T : Behaviour =>
-			objects.Where(g => !g.destroyed && g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).Where(b => b.enabled).ToList();
+		static IEnumerable<Behaviour> Live<T>() where T : Behaviour => Object.FindObjectsOfType<T>().Where(b => b.enabled);
 
 		/// <summary>Started behaviours only: one enabled after this frame's Start pass waits for the next.</summary>
 		static void Each(string message)
