@@ -37,6 +37,9 @@ public class GarageController : MonoBehaviour {
 
         TruckId = TruckShop.Instance.SelectedTruckID;
         TruckDamper = TruckShop.Instance.Damp;
+        // Each slider set saves all six, so the truck's values are read before any is set.
+        int shiftUp = TruckShop.Instance.ShiftUpRpm, minRpm = TruckShop.Instance.MinimumRPM, maxRpm = TruckShop.Instance.MaxRPM;
+        float finalGear = TruckShop.Instance.FinalGear, shift = TruckShop.Instance.Shift;
         Debug.Log(TruckId);
         Debug.Log(TruckDamper);
        DamperSlider.value = TruckDamper;
@@ -48,11 +51,11 @@ public class GarageController : MonoBehaviour {
        
         
     
-        ShiftUpSlider.value = TruckShop.Instance.ShiftUpRpm;
-        MinRpmSlider.value = TruckShop.Instance.MinimumRPM;
-        MaxRpmSlider.value = TruckShop.Instance.MaxRPM;
-        FinalGearSlidre.value = TruckShop.Instance.FinalGear;
-        ShiftDurationSlider.value = TruckShop.Instance.Shift;
+        ShiftUpSlider.value = shiftUp;
+        MinRpmSlider.value = minRpm;
+        MaxRpmSlider.value = maxRpm;
+        FinalGearSlidre.value = finalGear;
+        ShiftDurationSlider.value = shift;
 
         ShiftUpValue.text = ShiftUpSlider.value.ToString("0000");
         MaxValue.text = MaxRpmSlider.value.ToString("0000");

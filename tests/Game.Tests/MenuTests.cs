@@ -191,12 +191,14 @@ public class MenuTests : GameTest
 		Buy(1);
 		Assert.Contains("Msg: Buy Suspension", Do("tap Garage", "wait 1", "tap SUSPENSION"));
 		Assert.Contains("Msg: Reach level 1 to unlock this item", Do("tap FINAL DRIVE"));
-		var shown = Do("wait 1", "tap ENGINE RPM", "slide MaxRpmSlider 4000");
+		var shown = Do("wait 1", "tap ENGINE RPM", "slide MinRpmSlider 800", "slide MaxRpmSlider 4000");
 		Assert.Contains("PartName: ENGINE RPM", shown);
 		Assert.Contains("MaxValue: 4000", shown);
 
 		Menu();
-		Assert.Contains("MaxValue: 4000", Do("tap Garage", "wait 1", "tap ENGINE RPM"));
+		shown = Do("tap Garage", "wait 1", "tap ENGINE RPM");
+		Assert.Contains("MinValue: 800", shown);
+		Assert.Contains("MaxValue: 4000", shown);
 		Assert.Equal(4000, TruckShop.Instance.MaxRPM);
 		PlayerPrefs.SetInt("XP", 100);
 		Assert.Contains("PartName: FINAL DRIVE", Do("tap FINAL DRIVE"));
