@@ -226,10 +226,11 @@ public static class MenuScene
             careers.CareerButtons[n] = career;
         }
 
-        // Shop: trucks, wheels, points packs and the 3-truck deal.
+        // Shop: trucks, wheels, points packs, the turbo and the 3-truck deal.
         message.TruckButton = Btn("Trucks", shopMenu, () => ui.ThirdShopMenuTransform(truckList));
         Btn("WheelsButton", shopMenu, () => ui.ThirdShopMenuTransform(wheelList));
         Btn("PointsButton", shopMenu, () => ui.EnableGameOBject(ui.PointsPanel), ui.RefreshInfoPanel);
+        Btn("Turbo", shopMenu, ui.buyTurbo);
         var deal = Btn("ThreeTruckDeal", shopMenu, ui.buyThreeTrucks).gameObject;
         deal.SetActive(false);
         message.ShopButton.onClick.AddListener(() => ui.EnableTrauckIAPButton(deal));

@@ -18,10 +18,10 @@ public class ShopInventory : MonoSingleton<ShopInventory>
             TruckIAP[i] = "turbotruck" + (i + 1) + "ddrp";
     }
 
-    // The sku of the selected truck's turbo.
+    // The sku of the selected truck's turbo; none before a truck is bought.
     public string TurboIAp
     {
-        get { return TruckIAP[DataController.Instance.SelectedTruck()._TruckId - 1]; }
+        get { return TruckShop.Instance.SelectedTruckID == 0 ? null : TruckIAP[TruckShop.Instance.SelectedTruckID - 1]; }
     }
 
     void Start()

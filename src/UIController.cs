@@ -327,6 +327,11 @@ public class UIController : MonoBehaviour
       Message.instance.ShowResultMessage("Are you sure you want to buy 3 Truck Deal for <b>$4.99</b> \n This purchase will unlock the following trucks: <b>Thunder Tear </b>, <b> Country Boy </b>, and <b>Dominance</b>", MessageboxCase.IAP3Trucks);
     }
 
+    public void buyTurbo()
+    {
+      Message.instance.ShowResultMessage("Are you sure you want to buy the <b>Turbo</b> for <b>$0.99</b>?", MessageboxCase.IAPTurbo);
+    }
+
     public void EnableTrauckIAPButton(GameObject _TruckIAP)
     {
         if (!MonoSingleton<TruckShop>.Instance.Check3Trucks())

@@ -315,7 +315,9 @@ public class MenuTests : GameTest
 		shown = Paid(iap, "points6800ddrp");
 		Assert.Contains("PointsText: 9300 PTS", shown);
 		Assert.Contains("Adjust event", shown);
-		iap.BuyNonConsumable();
+		Assert.Contains("Msg: Are you sure you want to buy the <b>Turbo</b> for <b>$0.99</b>?", Do("wait 1", "tap Turbo"));
+		Assert.Contains("PaymentDeclined", Do("tap TurboIAPButton"));
+		Assert.Equal(0, Truck._Turbo);
 		Paid(iap, ShopInventory.Instance.TurboIAp);
 		Assert.Equal(1, Truck._Turbo);
 		Assert.False(TruckShop.Instance.Check3Trucks());
