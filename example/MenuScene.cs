@@ -269,6 +269,6 @@ public static class MenuScene
 
         foreach (var root in roots) root.SetActive(true);
         SdkObjects.Build();
-        NetworkScene.BuildMenuPart();
+        NetworkScene.BuildMenuPart(raceMenu);
     }
 }

@@ -6,7 +6,7 @@ using static SceneKit;
 
 /// <summary>
 /// Scene 3: the networked drag race, which the host loads over the menu, and its menu part: the
-/// host object with the player prefab, and the Multiplayer button.
+/// host object with the player prefab, and the Multiplayer button among the race entries.
 /// </summary>
 public static class NetworkScene
 {
@@ -18,14 +18,14 @@ public static class NetworkScene
     }
 
     /// <summary>Called at the end of the menu's build. The host outlives loads, and with it its inactive prefab.</summary>
-    public static void BuildMenuPart()
+    public static void BuildMenuPart(GameObject raceMenu)
     {
         var host = Obj("NetworkManager", null, false);
         var manager = host.AddComponent<NetworkManager>();
         manager.onlineSceneIndex = 3;
         manager.playerPrefab = PlayerPrefab(host);
         host.SetActive(true);
-        Btn("Multiplayer", GameObject.Find("MainMenu"), GameManager.Instance.PlayMultiplayer);
+        Btn("Multiplayer", raceMenu, GameManager.Instance.PlayMultiplayer);
     }
 
     /// <summary>

@@ -51,7 +51,7 @@ public class CarController : MonoBehaviour
     {
         body = GetComponent<Rigidbody>();
         wheels = GetComponentsInChildren<WheelCollider>();
-        // The selected truck's engine, as GameManager.Setup built it for this race.
+        // The selected truck's engine, as GameManager built it for this race.
         if (MonoSingleton<GameManager>.Instance.eng != null) engine.powerArray = MonoSingleton<GameManager>.Instance.eng.powerArray;
     }
 

@@ -377,6 +377,7 @@ public class GameManager : MonoSingleton<GameManager> {
     public void PlayMultiplayer()
     {
         gameType = GameCategory.Multiplayer;
+        LoadSelectedTruck();
         MainMenuCanvas.SetActive(false);
         UnityEngine.Networking.NetworkManager.singleton.StartHost();
     }
@@ -384,21 +385,7 @@ public class GameManager : MonoSingleton<GameManager> {
 
     public void Setup()
     {
-        TruckData._data = DataController.Instance.Get_Data();
-        foreach (TruckInventory TI in TruckData._data)
-        {
-            if (TI._isselected == true)
-            {
-                eng = new Engine();
-                eng.powerArray[0] = TI._power1;
-                eng.powerArray[1] = TI._power2;
-                eng.powerArray[2] = TI._power3;
-                eng.powerArray[3] = TI._power4;
-                eng.powerArray[4] = TI._power5;
-                eng.powerArray[5] = TI._power6;
-                truck_Mass =CheckMass( TI._TruckId);
-            }
-        }
+        LoadSelectedTruck();
         Message.instance.CloseMessageBox();
         if (gameType == GameCategory.Normal)
         {
@@ -420,6 +407,26 @@ public class GameManager : MonoSingleton<GameManager> {
             firsttime = true;
         }
         LoadingBar.Instance.LoadLevel01();
+    }
+
+    // The selected truck's engine and mass, for the race's truck.
+    void LoadSelectedTruck()
+    {
+        TruckData._data = DataController.Instance.Get_Data();
+        foreach (TruckInventory TI in TruckData._data)
+        {
+            if (TI._isselected == true)
+            {
+                eng = new Engine();
+                eng.powerArray[0] = TI._power1;
+                eng.powerArray[1] = TI._power2;
+                eng.powerArray[2] = TI._power3;
+                eng.powerArray[3] = TI._power4;
+                eng.powerArray[4] = TI._power5;
+                eng.powerArray[5] = TI._power6;
+                truck_Mass =CheckMass( TI._TruckId);
+            }
+        }
     }
 
     int CheckMass(int truckId)

@@ -6,11 +6,12 @@ using Xunit;
 
 public class NetworkTests : GameTest
 {
-	/// <summary>From the menu: buys the first truck, starts the networked race and waits out the countdown.</summary>
-	static string Start()
+	/// <summary>From the menu: buys a truck, starts the networked race from the race entries and waits out the countdown.</summary>
+	static string Start(int truck = 1)
 	{
 		Menu();
-		return Do("tap Shop", "tap Trucks", "tap Truck1", "tap BuyTruck", "tap Multiplayer", "wait 5");
+		PlayerPrefs.SetInt("Points", 50000);
+		return Do("tap Shop", "tap Trucks", "tap Truck" + truck, "tap BuyTruck", "tap ThirdBack", "wait 1", "tap Back", "wait 2", "tap Races", "tap Multiplayer", "wait 5");
 	}
 
 	static Player_NetworkSetup Player(bool local) =>
@@ -21,13 +22,16 @@ public class NetworkTests : GameTest
 	[Fact]
 	public void NetworkedRaceRunsFromTheMenuToTheResultAndBack()
 	{
-		var shown = Start();
+		Menu();
+		Assert.Contains("Msg: Please go to shop and purchase a Truck", Do("tap Races"));
+		var shown = Start(16);
 		Assert.Contains("scene 3 (network race) built", shown);
 		Assert.Contains("gamesstartsintxt: 2", shown);
 		Assert.Contains("gamesstartsintxt: 1", shown);
 		Assert.Equal(GameCategory.Multiplayer, GameManager.Instance.gameType);
 		Assert.True(Game.CanDrive);
 		var truck = Player(true).transform;
+		Assert.Equal(DataController.Instance.SelectedTruck()._power1, truck.GetComponent<CarController>().engine.powerArray[0]);
 		Assert.Equal(truck, GameObject.FindWithTag("Vehicle").transform);
 		Assert.True(truck.GetChild(2).GetChild(0).childCount == 8 && truck.childCount > 4);
 		Vector3 eye = Camera.main.transform.position - truck.position;
