@@ -1,7 +1,8 @@
 // Stand-in for Unity's Social API (UnityEngine.Social, UnityEngine.SocialPlatforms) with Google Play Games
 // as the active platform: once PlayGamesPlatform.Activate() has run, Authenticate signs in one local
 // player; scores, achievement progress and events are kept in memory for this run (PlayGamesPlatform.Reset
-// clears them). A board lists its posted scores best first; the game posts race times, so lower is better.
+// clears them). A board keeps each player's best score and lists them best first; the game posts race
+// times, so lower is better.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -49,7 +50,7 @@ namespace UnityEngine
     {
         internal static bool active;
         internal static readonly LocalUser user = new LocalUser();
-        internal static readonly Dictionary<string, List<Score>> boards = new Dictionary<string, List<Score>>();
+        internal static readonly Dictionary<string, Dictionary<string, Score>> boards = new Dictionary<string, Dictionary<string, Score>>();
         internal static readonly Dictionary<string, double> achievements = new Dictionary<string, double>();
 
         public static ILocalUser localUser { get { return user; } }
@@ -58,8 +59,8 @@ namespace UnityEngine
         {
             if (user.authenticated)
             {
-                if (!boards.TryGetValue(board, out var list)) boards[board] = list = new List<Score>();
-                list.Add(new Score { value = score });
+                if (!boards.TryGetValue(board, out var best)) boards[board] = best = new Dictionary<string, Score>();
+                if (!best.TryGetValue(user.id, out var old) || score < old.value) best[user.id] = new Score { value = score };
             }
             callback?.Invoke(user.authenticated);
         }
@@ -82,7 +83,7 @@ namespace UnityEngine
 
         internal static IScore[] Board(string id)
         {
-            return boards.TryGetValue(id, out var list) ? list.OrderBy(s => s.value).ToArray<IScore>() : new IScore[0];
+            return boards.TryGetValue(id, out var list) ? list.Values.OrderBy(s => s.value).ToArray<IScore>() : new IScore[0];
         }
 
         public static void ShowAchievementsUI()

@@ -371,7 +371,7 @@ namespace UnityEngine
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		internal static readonly List<AsyncOperation> loads = new List<AsyncOperation>();
 		internal static int buildingScene;
-		public const float FrameTime = 1f / 30f;
+		public const float FrameTime = 0.02f;
 
 		internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat) =>
 			invokes.Add(new Call { owner = owner, method = method, due = Time.time + time, repeat = repeat });

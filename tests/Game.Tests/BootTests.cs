@@ -6,7 +6,7 @@ public class BootTests : GameTest
 	[Fact]
 	public void IntroShowsLoadingAndOpensTheMenu()
 	{
-		var shown = Boot() + Do("wait 3.2");
+		var shown = Boot() + Do("wait 3.1");
 		Assert.Matches(@"LoadingText: Loading\.\.\. \d\d%", shown);
 		Assert.DoesNotContain(1, SceneManager.Loaded);
 		Do("wait 1");

@@ -285,6 +285,7 @@ public class MenuTests : GameTest
 		Assert.False(Shown("TruckList"));
 		Assert.Contains("MenuName: MAIN MENU", Do("key Escape", "wait 1"));
 		Assert.True(ui.SecondMenu.anchoredPosition.x >= 125);
+		Assert.Equal(0f, ui.MainMenu.anchoredPosition.x, 0.01f);
 		Assert.Contains("Msg: Are you sure you want to quit?", Do("wait 1", "key Escape"));
 
 		var camera = Camera.main.transform;
