@@ -80,6 +80,7 @@ public static class Host
 				Frame();
 				break;
 			case "gui":
+				if (!GUILayout.Drawn.Contains("[" + arg + "]")) return "  no gui " + arg + "\n";
 				GUILayout.Click(arg);
 				Frame();
 				break;
