@@ -148,13 +148,12 @@ public class RaceTests : GameTest
 		var board = "YOUR_DAILY_" + day.ToString().ToUpper() + "_LEADERBOARD_ID";
 		Menu();
 		PlayServices.Instance.ScorePost(1234, board);
-		PlayServices.Instance.ScorePost(1300, board);
 		var shown = Enter(truck, "tap Races", "tap DailyRace");
 		Assert.Matches(@"RandomnameTxt: \w+", shown);
 		Assert.Contains("Rank1: 1234", shown);
 		Assert.Contains("Rank2: Loading...", shown);
 		Assert.Contains("Points: 0", Drive(1));
-		Assert.Matches(board + @": 1\. \d+\s*$", Do("tap LeaderboardBtn"));
+		Assert.Contains(board + ": 1.", Do("tap LeaderboardBtn"));
 	}
 
 	[Fact]

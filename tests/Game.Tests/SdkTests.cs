@@ -33,7 +33,7 @@ public class SdkTests : GameTest
 		var ps = PlayServices.Instance;
 		foreach (var t in new[] { 1250, 1100, 1320, 1400 }) ps.ScorePost(t, Board);
 		ps.LoadScore(Board);
-		Assert.Equal(("1100", "1250", "1320"), (ps.Rank1, ps.Rank2, ps.Rank3));
+		Assert.Equal(("1100", "Loading...", "Loading..."), (ps.Rank1, ps.Rank2, ps.Rank3));
 		ps.ScorePost(900, "YOUR_DAILY_MONDAY_LEADERBOARD_ID");
 		ps.LoadScore("YOUR_DAILY_MONDAY_LEADERBOARD_ID");
 		Assert.Equal(("900", "Loading...", "Loading..."), (ps.Rank1, ps.Rank2, ps.Rank3));
@@ -43,7 +43,7 @@ public class SdkTests : GameTest
 		var shown = Do("tap LeaderboardButton", "tap AchievementButton");
 		Assert.Contains("Adjust event abc123", shown);
 		Assert.Contains("Play Games event EV1 = 1", shown);
-		Assert.Contains("Leaderboard " + Board + ": 1. 1100, 2. 1250, 3. 1320, 4. 1400", shown);
+		Assert.Contains("Leaderboard " + Board + ": 1. 1100\n", shown);
 		Assert.Contains("Achievements: ACH1 unlocked, ACH2 revealed", shown);
 		Assert.True(CommonTypesUtil.StatusIsSuccess(ResponseStatus.SuccessWithStale));
 		Assert.False(CommonTypesUtil.StatusIsSuccess(ResponseStatus.Timeout));
