@@ -14,7 +14,6 @@ namespace Facebook.Unity
     public interface IResult
     {
         string Error { get; }
-        IDictionary<string, object> ResultDictionary { get; }
         string RawResult { get; }
         bool Cancelled { get; }
     }
@@ -27,17 +26,15 @@ namespace Facebook.Unity
     internal class Result : IAppLinkResult, IAccessTokenRefreshResult, IPayResult
     {
         public string RawResult { get; }
-        public IDictionary<string, object> ResultDictionary { get; }
         public string Error { get; }
         public bool Cancelled { get; }
 
         public Result(string rawResult)
         {
             RawResult = rawResult;
-            ResultDictionary = JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(rawResult)
-                .ToDictionary(p => p.Key, p => (object)(p.Value.ValueKind == JsonValueKind.String ? p.Value.GetString() : p.Value.ToString()));
-            Error = ResultDictionary.TryGetValue("error", out var e) ? (string)e : null;
-            Cancelled = ResultDictionary.TryGetValue("cancelled", out var c) && (string)c == "True";
+            var reply = JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(rawResult);
+            Error = reply.TryGetValue("error", out var e) ? e.GetString() : null;
+            Cancelled = reply.TryGetValue("cancelled", out var c) && c.ValueKind == JsonValueKind.True;
         }
 
         public override string ToString() { return RawResult; }

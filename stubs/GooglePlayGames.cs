@@ -49,16 +49,9 @@ namespace GooglePlayGames
         }
     }
 
-    public class PlayGamesUserProfile : IUserProfile
+    public class PlayGamesUserProfile
     {
-        public string userName { get; }
-        public string id { get; }
-
-        protected PlayGamesUserProfile(string displayName, string playerId, string avatarUrl)
-        {
-            userName = displayName;
-            id = playerId;
-        }
+        protected PlayGamesUserProfile(string displayName, string playerId, string avatarUrl) { }
     }
 
     public interface TokenClient { }

@@ -10,9 +10,7 @@ using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine.SocialPlatforms
 {
-    public interface IUserProfile { string userName { get; } string id { get; } }
-
-    public interface ILocalUser : IUserProfile
+    public interface ILocalUser
     {
         void Authenticate(Action<bool> callback);
         bool authenticated { get; }
@@ -26,7 +24,6 @@ namespace UnityEngine.SocialPlatforms
 
     internal class LocalUser : ILocalUser
     {
-        public string userName { get { return authenticated ? "Local Player" : ""; } }
         public string id { get { return authenticated ? "local-player" : "0"; } }
         public bool authenticated { get; internal set; }
 

@@ -12,7 +12,6 @@ namespace UnityEngine.Events
 	{
 		readonly List<UnityAction> listeners = new List<UnityAction>();
 		public void AddListener(UnityAction call) => listeners.Add(call);
-		public void RemoveAllListeners() => listeners.Clear();
 		public void Invoke() { foreach (var l in listeners.ToArray()) l(); }
 	}
 
@@ -20,7 +19,6 @@ namespace UnityEngine.Events
 	{
 		readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
 		public void AddListener(UnityAction<T0> call) => listeners.Add(call);
-		public void RemoveAllListeners() => listeners.Clear();
 		public void Invoke(T0 arg0) { foreach (var l in listeners.ToArray()) l(arg0); }
 	}
 }
@@ -41,10 +39,7 @@ namespace UnityEngine.UI
 		public string text { get => _text; set => _text = value ?? ""; }
 	}
 
-	public class Image : Graphic
-	{
-		public float fillAmount = 1f;
-	}
+	public class Image : Graphic { }
 
 	public class Selectable : Behaviour
 	{
@@ -91,8 +86,7 @@ namespace UnityEngine.EventSystems
 	{
 		static EventSystem _current;
 		public static EventSystem current => _current ??= new EventSystem();
-		public GameObject currentSelectedGameObject { get; private set; }
-		public void SetSelectedGameObject(GameObject selected) => currentSelectedGameObject = selected;
+		public void SetSelectedGameObject(GameObject selected) { }
 	}
 }
 

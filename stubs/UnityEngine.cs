@@ -107,7 +107,6 @@ namespace UnityEngine
 		internal int scene;
 		readonly Transform _transform;
 		public string tag = "Untagged";
-		public int layer;
 
 		public GameObject(string name = "New Game Object")
 		{
@@ -118,16 +117,10 @@ namespace UnityEngine
 			PlayerLoop.objects.Add(this);
 		}
 
-		public GameObject(string name, params Type[] types) : this(name)
-		{
-			foreach (var t in types) AddComponent(t);
-		}
-
 		public Transform transform => _transform;
 		public GameObject gameObject => this;
 		public bool activeSelf => active;
 		public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-		public bool CompareTag(string t) => tag == t;
 
 		public void SetActive(bool value)
 		{
@@ -186,7 +179,7 @@ namespace UnityEngine
 
 		internal GameObject CloneTree(Transform parent, Dictionary<object, object> map)
 		{
-			var copy = new GameObject(name) { tag = tag, layer = layer, active = active };
+			var copy = new GameObject(name) { tag = tag, active = active };
 			map[this] = copy;
 			map[transform] = copy.transform;
 			copy.transform.SetParent(parent, false);
@@ -205,8 +198,6 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
-		public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
-		public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 		public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
@@ -230,7 +221,6 @@ namespace UnityEngine
 		public static GameObject Find(string name) => Live.FirstOrDefault(g => g.name == name);
 		public static GameObject FindWithTag(string tag) => Live.FirstOrDefault(g => g.tag == tag);
 		public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
-		public static GameObject[] FindGameObjectsWithTag(string tag) => Live.Where(g => g.tag == tag).ToArray();
 	}
 
 	public class Component : Object
@@ -242,12 +232,8 @@ namespace UnityEngine
 		public string tag { get => go.tag; set => go.tag = value; }
 		public override string name { get => go?.name; set => go.name = value; }
 		public T GetComponent<T>() => go.GetComponent<T>();
-		public Component GetComponent(Type type) => go.GetComponent(type);
 		public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
-		public T[] GetComponents<T>() => go.GetComponents<T>();
-		public bool CompareTag(string t) => go.tag == t;
-		public void SendMessage(string method, object value = null) => go.SendMessage(method, value);
 	}
 
 	public class Behaviour : Component
@@ -300,9 +286,7 @@ namespace UnityEngine
 		internal MonoBehaviour owner;
 		internal object waitFor;
 		internal float resumeAt;
-		internal string method;
 		internal bool done;
-		public object Current => null;
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -311,28 +295,21 @@ namespace UnityEngine
 		public void InvokeRepeating(string methodName, float time, float repeatRate) => PlayerLoop.AddInvoke(this, methodName, time, repeatRate);
 		public void CancelInvoke() => PlayerLoop.invokes.RemoveAll(i => i.owner == this);
 		public void CancelInvoke(string methodName) => PlayerLoop.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
-		public bool IsInvoking(string methodName) => PlayerLoop.invokes.Any(i => i.owner == this && i.method == methodName);
 
-		public Coroutine StartCoroutine(string methodName) => Start((IEnumerator)Send(methodName), methodName);
-		public Coroutine StartCoroutine(IEnumerator routine) => Start(routine, null);
-		Coroutine Start(IEnumerator routine, string method)
+		public Coroutine StartCoroutine(string methodName) => StartCoroutine((IEnumerator)Send(methodName));
+		public Coroutine StartCoroutine(IEnumerator routine)
 		{
-			var co = new Coroutine { owner = this, method = method };
+			var co = new Coroutine { owner = this };
 			co.stack.Push(routine);
 			PlayerLoop.coroutines.Add(co);
 			PlayerLoop.Advance(co);
 			return co;
 		}
-		public void StopCoroutine(string methodName) => PlayerLoop.coroutines.ForEach(c => { if (c.owner == this && c.method == methodName) c.done = true; });
-		public void StopAllCoroutines() => StopAll();
 		internal override void StopAll() => PlayerLoop.coroutines.ForEach(c => { if (c.owner == this) c.done = true; });
 		public static void print(object message) => Debug.Log(message);
 	}
 
-	public class ScriptableObject : Object
-	{
-		public static T CreateInstance<T>() where T : ScriptableObject => (T)Activator.CreateInstance(typeof(T), true);
-	}
+	public class ScriptableObject : Object { }
 
 	public class YieldInstruction { }
 	public sealed class WaitForSeconds : YieldInstruction
@@ -390,11 +367,10 @@ namespace UnityEngine
 		{
 			Time.deltaTime = FrameTime * Time.timeScale;
 			Time.time += Time.deltaTime;
-			Time.frameCount++;
 			Input.BeginFrame();
 			foreach (var b in Live<MonoBehaviour>()) if (!b.started && !b.destroyed) { b.started = true; b.Send("Start"); }
 			Each("FixedUpdate");
-			Physics.Simulate(Time.fixedDeltaTime);
+			Physics.Simulate(Time.deltaTime);
 			Each("Update");
 			foreach (var call in invokes.Where(i => i.due <= Time.time + 1e-4f).ToList())
 			{
@@ -414,17 +390,12 @@ namespace UnityEngine
 			loads.RemoveAll(o => o.isDone);
 		}
 
-		public static void Run(float seconds)
-		{
-			for (float t = 0; t < seconds - 1e-4f; t += FrameTime) Step();
-		}
-
 		/// <summary>Drops every object, scene, timer and pending load, as a fresh start.</summary>
 		public static void Reset()
 		{
 			foreach (var g in objects.ToList()) g.DestroyTree();
 			objects.Clear(); invokes.Clear(); coroutines.Clear(); loads.Clear();
-			Time.time = 0f; Time.frameCount = 0; Time.timeScale = 1f;
+			Time.time = 0f; Time.timeScale = 1f;
 			buildingScene = 0;
 		}
 
@@ -463,9 +434,7 @@ namespace UnityEngine
 	{
 		public static float deltaTime { get; internal set; } = PlayerLoop.FrameTime;
 		public static float time { get; internal set; }
-		public static float fixedDeltaTime => PlayerLoop.FrameTime * timeScale;
 		public static float timeScale { get; set; } = 1f;
-		public static int frameCount { get; internal set; }
 	}
 
 	public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, A = 97, D = 100, E = 101, Q = 113, S = 115, W = 119 }
@@ -511,17 +480,13 @@ namespace UnityEngine
 			Save();
 		}
 		public static void SetInt(string key, int value) => Put(key, value);
-		public static void SetFloat(string key, float value) => Put(key, value);
 		public static void SetString(string key, string value) => Put(key, value);
 		public static int GetInt(string key, int defaultValue = 0) =>
 			Values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.Number ? (int)v.GetDouble() : defaultValue;
-		public static float GetFloat(string key, float defaultValue = 0f) =>
-			Values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.Number ? (float)v.GetDouble() : defaultValue;
 		public static string GetString(string key, string defaultValue = "") =>
 			Values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.String ? v.GetString() : defaultValue;
 		public static bool HasKey(string key) => Values.ContainsKey(key);
 		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
 		public static void Save() => File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
 		/// <summary>Host: forget what was read, so the file is read again (a new run).</summary>
 		public static void Reload() => values = null;
@@ -626,16 +591,12 @@ namespace UnityEngine
 	}
 
 	// Plain data components.
-	public sealed class AudioClip : Object
-	{
-		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) => new AudioClip { name = name };
-	}
+	public sealed class AudioClip : Object { }
 
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
 		public float pitch = 1f, volume = 1f;
-		public bool mute, loop, playOnAwake = true;
+		public bool loop;
 		public bool isPlaying { get; private set; }
 		public void Play() => isPlaying = true;
 		public void Stop() => isPlaying = false;
@@ -649,26 +610,20 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 		public Color color = Color.white;
-		public void SetFloat(string name, float value) => floats[name] = value;
-		public float GetFloat(string name) => floats.TryGetValue(name, out var v) ? v : 0f;
+		public void SetFloat(string name, float value) { }
 	}
 
 	public class Renderer : Component
 	{
 		Material[] _materials;
-		public bool enabled = true;
 		public Material[] materials { get => _materials ??= new[] { new Material() }; set => _materials = value; }
 		public Material material { get => materials[0]; set => materials[0] = value; }
 	}
-	public class MeshRenderer : Renderer { }
 
 	public class Animator : Behaviour
 	{
-		readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-		public void SetBool(string name, bool value) => bools[name] = value;
-		public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
+		public void SetBool(string name, bool value) { }
 	}
 
 	public sealed class CanvasGroup : Component
