@@ -135,7 +135,7 @@ namespace UnityEngine
 			foreach (var b in components.OfType<Behaviour>().ToList())
 			{
 				if (now) b.Wake();
-				else if (b.enabled && b.awake) { b.StopAll(); b.Send("OnDisable"); }
+				else b.Disable();
 			}
 			foreach (var child in transform.children.ToList())
 				if (child.gameObject.active) child.gameObject.Propagate(now);
@@ -160,7 +160,7 @@ namespace UnityEngine
 
 		internal void RemoveComponent(Component c)
 		{
-			if (c is Behaviour b && b.enabled && b.awake && activeInHierarchy) { b.StopAll(); b.Send("OnDisable"); }
+			if (c is Behaviour b && activeInHierarchy) b.Disable();
 			c.destroyed = true;
 			components.Remove(c);
 		}
@@ -170,7 +170,7 @@ namespace UnityEngine
 			if (destroyed) return;
 			foreach (var child in transform.children.ToList()) child.gameObject.DestroyTree();
 			if (activeInHierarchy)
-				foreach (var b in components.OfType<Behaviour>()) if (b.enabled && b.awake) { b.StopAll(); b.Send("OnDisable"); }
+				foreach (var b in components.OfType<Behaviour>()) b.Disable();
 			foreach (var c in components) c.destroyed = true;
 			destroyed = true;
 			transform.SetParent(null, false);
@@ -257,6 +257,12 @@ namespace UnityEngine
 		{
 			if (!awake) { awake = true; Send("Awake"); }
 			if (_enabled && !destroyed && go.activeInHierarchy) Send("OnEnable");
+		}
+
+		/// <summary>Stops its coroutines and sends OnDisable, if it is enabled and awake.</summary>
+		internal void Disable()
+		{
+			if (_enabled && awake) { StopAll(); Send("OnDisable"); }
 		}
 
 		internal virtual void StopAll() { }
