@@ -565,10 +565,11 @@ public class UIController : MonoBehaviour
     }
     public void RefreshInfoPanel()
     {
-        if(Message.instance.MessageBox.gameObject == isActiveAndEnabled)
+        if(Message.instance.MessageBox.activeSelf)
         {
             Message.instance.CloseMessageBox();
         }
+        CancelInvoke("CloseInfo");
         InfoPanel.SetActive(false);
         InfoPanel.SetActive(true);
         InfoPanel.GetComponent<Animator>().SetBool("IsClose", false);

@@ -152,6 +152,9 @@ public class MenuTests : GameTest
 		Assert.Contains("WheelName: Chrome Spokes", shown);
 		Assert.Contains("WheelPrice: 800 POINTS", shown);
 		Assert.Contains("WheelPrice: FITTED", Do("tap Wheel1"));
+		// A truck tapped as the truck list opens keeps its info open past the list's pending close.
+		Do("tap ThirdBack", "wait 1", "tap Trucks", "tap Truck7", "wait 2");
+		Assert.True(Shown("TruckInfoPanel"));
 		Assert.Contains("MenuName: SERVICES", Do("tap ThirdBack", "wait 1", "tap Back", "wait 2", "tap Services"));
 		Assert.Equal("", Msg);
 	}
