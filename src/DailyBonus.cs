@@ -64,6 +64,8 @@ public class DailyBonus : MonoBehaviour
         DayTitle.text = "DAY " + (Day + 2);
         if (Day + 1 < Reward.Length)
             RewardText.text= "NEXT BONUS: \n" + Reward[Day+1] + " POINTS";
+        // Day now names the next bonus, as Start leaves it, for a later claim in this session.
+        Day++;
 
     }
     void Timer()

@@ -98,7 +98,7 @@ public class DialScript : MonoSingleton<DialScript>
         Debug.Log("Fuel  and  dial" + fuel +" "+dialval);
 
         float yRotation = -(dialval + 175);
-        transform.rotation = Quaternion.Euler(new Vector3(transform.rotation.x, transform.rotation.y, yRotation));
+        transform.rotation = Quaternion.Euler(new Vector3(transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, yRotation));
     }
 
 }

@@ -514,7 +514,7 @@ public class GameManager : MonoSingleton<GameManager> {
     }
     public void GetRaceDetails(int _race_ID)
     {
-        RDesc = DataController.Instance.GetRaceDetails(LevelID);
+        RDesc = DataController.Instance.GetRaceDetails(_race_ID);
         RaceName = RDesc.Name;
         Description = RDesc.Info;
         Debug.Log("AI:"+AISpeed+" "+TorqueValue);

@@ -77,6 +77,7 @@ public class GamePlayCameraPositions : MonoSingleton<GamePlayCameraPositions> {
     public void ChangePositions()
     {
         pos++;
+        isfollow = true;
         Debug.Log(pos + "CameraPosition");
         PlayerPrefs.SetInt(CameraPositionPlayerPref, pos);
         setPosition();

@@ -271,7 +271,7 @@ public class GamePlayController : MonoSingleton<GamePlayController>
         }
         if (_isActive)
         {
-            int nameid = UnityEngine.Random.Range(0, MonoSingleton<DataController>.Instance.RandomPlayerNames.Length - 1);
+            int nameid = UnityEngine.Random.Range(0, MonoSingleton<DataController>.Instance.RandomPlayerNames.Length);
             RandomnameTxt.text = MonoSingleton<DataController>.Instance.RandomPlayerNames[nameid];
 
             Invoke("Dailytext", 2f);

@@ -40,7 +40,7 @@ public class LoadingBar : MonoSingleton<LoadingBar>
 
             loadingBar.value = ao.progress;
 
-            if (ao.progress == 0.8f)
+            if (ao.progress >= 0.8f)
             {
                 loadingText.text = "Initializing...";
             }

@@ -88,7 +88,7 @@ public class ResultScore : MonoBehaviour
 		{
 			PostDailyLeaderBoard();
 			LeaderboardBtn.gameObject.SetActive(true);
-			Points.text = "0";
+			if (GamePlayController.Instance.succes) Points.text = "0";
 		}
 		if (!PlayerPrefs.HasKey("FTUE"))
 		{

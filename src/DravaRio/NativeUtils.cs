@@ -48,7 +48,7 @@ namespace DravaRio
 				{
 					using (AndroidJavaClass playerClass = new AndroidJavaClass(ANDROID_CLASS_UNITY_PLAYER))
 					{
-						AndroidJavaObject activity = playerClass.GetStatic<AndroidJavaObject>("currentActivity");
+						using AndroidJavaObject activity = playerClass.GetStatic<AndroidJavaObject>("currentActivity");
 						result = pluginClass.CallStatic<string>(methodName, activity);
 					}
 						
@@ -167,10 +167,10 @@ namespace DravaRio
 		{
 			try
 			{
-				AndroidJavaClass player = new AndroidJavaClass(ANDROID_CLASS_UNITY_PLAYER);
-				AndroidJavaObject activity = player.GetStatic<AndroidJavaObject>("currentActivity");
-				AndroidJavaClass client = new AndroidJavaClass(ANDROID_CLASS_ADVERTISING_ID_CLIENT);
-				var info = client.CallStatic<AndroidJavaObject>("getAdvertisingIdInfo", activity);
+				using AndroidJavaClass player = new AndroidJavaClass(ANDROID_CLASS_UNITY_PLAYER);
+				using AndroidJavaObject activity = player.GetStatic<AndroidJavaObject>("currentActivity");
+				using AndroidJavaClass client = new AndroidJavaClass(ANDROID_CLASS_ADVERTISING_ID_CLIENT);
+				using var info = client.CallStatic<AndroidJavaObject>("getAdvertisingIdInfo", activity);
 				// A null id from Java makes ToString throw, and that path also returns an empty
 				// string.
 				var rval = info.Call<string>("getId").ToString();
