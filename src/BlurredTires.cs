@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class BlurredTires : MonoBehaviour
  {
-	private WheelCollider WhellC;
+	private WheelCollider wheelCollider;
 	
 	public static bool active = true;
 	public static float blend;
@@ -33,9 +33,9 @@ public class BlurredTires : MonoBehaviour
  	{
 		if (!GetSpeedFormThis)
  		{
-			WhellC = GetComponent<WheelCollider>();
+			wheelCollider = GetComponent<WheelCollider>();
 		}else{
-			WhellC = GetSpeedFormThis;	
+			wheelCollider = GetSpeedFormThis;	
 		}
 	}
 	
@@ -48,10 +48,10 @@ public class BlurredTires : MonoBehaviour
  	{
 		if (active)
  		{
-			if (WhellC.rpm > 0){
-				blend = WhellC.rpm / 50f * BlurSpeed;
+			if (wheelCollider.rpm > 0){
+				blend = wheelCollider.rpm / 50f * BlurSpeed;
 			}else{
-				blend =-WhellC.rpm / 50f * BlurSpeed;
+				blend =-wheelCollider.rpm / 50f * BlurSpeed;
 			}
 			blend = Mathf.Clamp(blend, 0f, BlurMolt);					
 		}else{

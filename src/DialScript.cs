@@ -16,9 +16,9 @@ public class DialScript : MonoSingleton<DialScript>
     public Image knob;
     GameData TruckData;
     [Range(1, 35)]
-    private float fuel;
-    int val1;
-    float val2;
+    private float serviceLevel;
+    int fullLevel;
+    float percentPerUnit;
 
     int dieseloil;
     int engineoil;
@@ -63,27 +63,27 @@ public class DialScript : MonoSingleton<DialScript>
         switch (Service)
         {
             case ServicesType.Fuel:
-                val1 = 16;
-                val2 = (6.25f);
-                fuel = dieseloil;
+                fullLevel = 16;
+                percentPerUnit = 6.25f;
+                serviceLevel = dieseloil;
                 break;
 
             case ServicesType.Engine:
-                val1 = 23;
-                val2 = (4.34f);
-                fuel = engineoil;
+                fullLevel = 23;
+                percentPerUnit = 4.34f;
+                serviceLevel = engineoil;
                 break;
 
             case ServicesType.Gear:
-                val1 = 35;
-                val2 = (2.85f);
-                fuel = gearoil;
+                fullLevel = 35;
+                percentPerUnit = 2.85f;
+                serviceLevel = gearoil;
                 break;
         }
 
 
-        // Route Equation  y =(x-val1)*val2+100
-        dialval = (fuel - val1) * val2 + 100;
+        // Route Equation  y =(x-fullLevel)*percentPerUnit+100
+        dialval = (serviceLevel - fullLevel) * percentPerUnit + 100;
         dialval = Mathf.Clamp(dialval, 7, 100);
 
         if (dialval <= 7)
@@ -95,7 +95,7 @@ public class DialScript : MonoSingleton<DialScript>
             Dialtxt.text = (dialval) + "%";
         }
 
-        Debug.Log("Fuel  and  dial" + fuel +" "+dialval);
+        Debug.Log("Fuel  and  dial" + serviceLevel +" "+dialval);
 
         float yRotation = -(dialval + 175);
         transform.rotation = Quaternion.Euler(new Vector3(transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, yRotation));

@@ -231,16 +231,16 @@ public class GamePlayController_NetWorking : MonoSingleton_Networking<GamePlayCo
                 // The prefab's tag selects both the muffler position and the placement slot.
                 CheckMuffler(item._tc, Tag);
 
-                foreach (var item1 in item.wheelInventoryinfo)
+                foreach (var wheelInfo in item.wheelInventoryinfo)
                 {
-                    if (item1._isselected)
+                    if (wheelInfo._isselected)
                     {
                         foreach (var wheel in Wheels)
                         {
                             // WheelID is also 1-based. The same variant is switched on for all
                             // four wheels, and each selected wheel entry adds another active
                             // child.
-                            wheel.transform.GetChild(item1.WheelID - 1).gameObject.SetActive(true);
+                            wheel.transform.GetChild(wheelInfo.WheelID - 1).gameObject.SetActive(true);
                         }
                     }
                 }

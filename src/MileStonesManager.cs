@@ -8,8 +8,8 @@ public class MileStonesManager : MonoSingleton<MileStonesManager>
     {
         TitleText.text = "MILES DRIVEN";
 
-        float TotalMiles = PlayerPrefs.GetInt("RaceComp");
-        float MilestoneMiles = TotalMiles / 4;
+        float TotalRaces = PlayerPrefs.GetInt("RaceComp");
+        float MilestoneMiles = TotalRaces / 4;
 
         Debug.Log(MilestoneMiles + " " + PlayerPrefs.GetInt("RaceComp"));
 

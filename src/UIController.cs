@@ -71,9 +71,9 @@ public class UIController : MonoBehaviour
         AISliderSpeedtext.text = _speedAI.value.ToString("000");
     }
 
-    public void TorqueSpeedTexrChange(Slider _speedAI)
+    public void TorqueSpeedTexrChange(Slider _torqueAI)
     {
-        TorqueSpeedtext.text = _speedAI.value.ToString("000");
+        TorqueSpeedtext.text = _torqueAI.value.ToString("000");
     }
 
     public void DisableGameOBject(GameObject _obj)

@@ -26,8 +26,8 @@ namespace DravaRio
 		private const string ANDROID_METHOD_CRASH_OUT_OF_RANGE = "crashWithOutOfRange";
 		private const string ANDROID_METHOD_SHOW_ALERT = "showAlert";
 		private const string ANDROID_METHOD_REGISTER_WITH_GCM = "registerWithGcm";
-		private const string ANDRIOD_METHOD_SET_CUSTOM_PUSH_ICON = "setNotificationsIconResourceName";
-		private const string ANDRIOD_METHOD_SET_CUSTOM_PUSH_SOUND = "setNotificationsSoundResourceName";
+		private const string ANDROID_METHOD_SET_CUSTOM_PUSH_ICON = "setNotificationsIconResourceName";
+		private const string ANDROID_METHOD_SET_CUSTOM_PUSH_SOUND = "setNotificationsSoundResourceName";
 		private const string ANDROID_METHOD_SCHEDULE_LOCAL_NOTIF = "scheduleLocalNotification";
 		private const string ANDROID_METHOD_CLEAR_ALL_LOCAL_NOTIFS = "clearAllLocalNotifications";
 		private const string ANDROID_METHOD_CANCEL_ALL_LOCAL_NOTIFS = "cancelAllLocalNotifications";
@@ -197,7 +197,7 @@ namespace DravaRio
 		{
 			using (AndroidJavaClass support = new AndroidJavaClass(ANDROID_CLASS_UNITY_SUPPORT))
 			{
-				support.CallStatic (ANDRIOD_METHOD_SET_CUSTOM_PUSH_ICON, resourceName);		// Call is explicit so it works with ProGuard (if used)
+				support.CallStatic (ANDROID_METHOD_SET_CUSTOM_PUSH_ICON, resourceName);		// Call is explicit so it works with ProGuard (if used)
 			}
 		}
 
@@ -205,7 +205,7 @@ namespace DravaRio
 		{
 			using (AndroidJavaClass support = new AndroidJavaClass(ANDROID_CLASS_UNITY_SUPPORT))
 			{
-				support.CallStatic (ANDRIOD_METHOD_SET_CUSTOM_PUSH_SOUND, resourceName);		// Call is explicit so it works with ProGuard (if used)
+				support.CallStatic (ANDROID_METHOD_SET_CUSTOM_PUSH_SOUND, resourceName);		// Call is explicit so it works with ProGuard (if used)
 			}
 		}
 
