@@ -106,7 +106,7 @@ public class GamePlayController : MonoSingleton<GamePlayController>
 
         if (IsTimerCounter)
         {
-            RaceTimeCounter = RaceTimeCounter += Time.deltaTime;
+            RaceTimeCounter += Time.deltaTime;
             RaceTimertxt.text = RaceTimeCounter.ToString("00.00");
         }
 

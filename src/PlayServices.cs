@@ -68,7 +68,7 @@ public class PlayServices : MonoSingleton<PlayServices>
     }
     public void ScorePost(int _score,string _id)
     {
-        Social.ReportScore((long)_score,_id,(bool success) =>
+        Social.ReportScore(_score,_id,(bool success) =>
         {
         });
     }

@@ -42,9 +42,7 @@ public class ResultScore : MonoBehaviour
 			OPPONENTimerTxt.text = GamePlayController.Instance.OpponentTimer.ToString("00.00") + " sec";
 		}
 
-		float TimeInFloat = GamePlayController.Instance.PlayerTimer;
-		float score = TimeInFloat * 100;
-		TimeToPost = (int)score;
+		TimeToPost = (int)(GamePlayController.Instance.PlayerTimer * 100);
 		PRTxt.text = "RACE:";
 
 		if (!GamePlayController.Instance.IsAICarWin && GamePlayController.Instance.FinishLineCol)

@@ -22,15 +22,13 @@ public class ResultScore_Networking : MonoBehaviour
         Title.text = "RACE COMPLETE";
         PlayerTimerTxt.text = MonoSingleton_Networking<GamePlayController_NetWorking>.Instance.PlayerTimer.ToString("00.00") + " sec";
 
-        float t = MonoSingleton_Networking<GamePlayController_NetWorking>.Instance.PlayerTimer * 100.00f;
-        TimeToPost = (int)t;
+        TimeToPost = (int)(MonoSingleton_Networking<GamePlayController_NetWorking>.Instance.PlayerTimer * 100);
 
         PRTxt.text = "RACE:";
         if (MonoSingleton_Networking<GamePlayController_NetWorking>.Instance.FinishLineCol)
         {
             PRSuccessTxt.text = "SUCCESSFUL";
             MonoSingleton<SoundManager>.Instance.PlaySoundFx(MonoSingleton<SoundManager>.Instance._CrowdCheer);
-            DarkGreen = new Color();
             ColorUtility.TryParseHtmlString("#2BA513FF", out DarkGreen);
             PlayerTimerTxt.GetComponent<Text>().color = DarkGreen;
             MonoSingleton<TruckShop>.Instance.isRewardTime = true;

@@ -59,10 +59,8 @@ public class UIController : MonoBehaviour
 
     public void Start()
     {
-        MenuGray = new Color();
         ColorUtility.TryParseHtmlString("#CACACAFF", out MenuGray);
 
-        GarageColor = new Color();
         ColorUtility.TryParseHtmlString("#D6B560FF", out GarageColor);
     }
 
@@ -402,7 +400,6 @@ public class UIController : MonoBehaviour
 
     public void OpenGearItems(GameObject _Slider)
     {
-        var namee = _Slider.name;
         MonoSingleton<SoundManager>.Instance.PlaySoundFx(MonoSingleton<SoundManager>.Instance._buttonClick);
         if (_Slider.name == "ENGINE RPM" && MonoSingleton<TruckShop>.Instance.UnlockGarageItems(TruckShop.UnlockItems.RPM))
         {
