@@ -575,7 +575,7 @@ public class UIController : MonoBehaviour
     public void SoundMessage()
     {
         Message.instance.CloseMessageBox();
-        if (PlayerPrefs.HasKey("SoundPP"))
+        if (PlayerPrefs.HasKey(SoundConst.SoundPlayerPref))
         {
             Message.instance.ShowResultMessage("Do you want to UnMute Sound?", MessageboxCase.Sound);
         }
@@ -588,7 +588,7 @@ public class UIController : MonoBehaviour
     public void MusicMessage()
     {
         Message.instance.CloseMessageBox();
-        if (PlayerPrefs.HasKey("MusicPP"))
+        if (PlayerPrefs.HasKey(SoundConst.MusicPlayerPref))
         {
             Message.instance.ShowResultMessage("Do you want to UnMute Music?", MessageboxCase.Music);
         }

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Jobs 14, 15, 16 and 22: the race scene, entered from the menu by taps.</summary>
+/// <summary>The race scene and its particle effects, entered from the menu by taps.</summary>
 public class RaceTests : GameTest
 {
 	static GamePlayController Game => GamePlayController.Instance;
