@@ -10,11 +10,11 @@ public class CarrerLocker : MonoBehaviour
     {
         _CareerData = MonoSingleton<DataController>.Instance.CareerData;
         _CareerData._careerdata = MonoSingleton<DataController>.Instance.GetCareerResult();
-        foreach (var i in _CareerData._careerdata)
+        foreach (var career in _CareerData._careerdata)
         {
-            if (i.CarrerID == LevelID)
+            if (career.CarrerID == LevelID)
             {
-                if (i.Completed)
+                if (career.Completed)
                 {
                     MonoSingleton<CareerManager>.Instance.CareerButtons[LevelID].interactable = true;
                     transform.GetChild(0).gameObject.SetActive(true);

@@ -157,13 +157,13 @@ public class GamePlayController : MonoSingleton<GamePlayController>
                 //Settings mufflers for every truck
                 CheckMuffler(_data._tc, tag);
 
-               foreach(WheelInventory i in _data.wheelInventoryinfo)
+               foreach(WheelInventory wheelInfo in _data.wheelInventoryinfo)
                 {
-                    if (i._isselected)
+                    if (wheelInfo._isselected)
                     {
                      foreach(GameObject _wheels in Wheels)
                         {
-                            _wheels.transform.GetChild(i.WheelID - 1).gameObject.SetActive(true);
+                            _wheels.transform.GetChild(wheelInfo.WheelID - 1).gameObject.SetActive(true);
                         }
                     }
                 }
@@ -289,10 +289,10 @@ public class GamePlayController : MonoSingleton<GamePlayController>
 
     }
 
-    void InstantiateAIVehicle(int v)
+    void InstantiateAIVehicle(int playerTruckIndex)
     {
         int rand = UnityEngine.Random.Range(0, 19);
-        if (rand == v)
+        if (rand == playerTruckIndex)
         {
             rand += 1;
         }
